@@ -1,0 +1,146 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using Microsoft.Win32;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+namespace TheCounter.Tests
+{
+	/// <summary>
+	/// Drives the real MainForm as its users do: images that the test makes, the form's own
+	/// handlers called with the arguments a click, key or menu choice gives them.
+	/// </summary>
+	static class Harness
+	{
+		const BindingFlags All = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+
+		/// <summary>Forgets every stored setting; the tests' registry is their own (tests.runsettings).</summary>
+		public static void ClearSettings()
+		{
+			Registry.CurrentUser.CreateSubKey("Software").DeleteSubKeyTree("TheCounter", false);
+		}
+
+		public static string Folder()
+		{
+			string dir = Path.Combine(Path.GetTempPath(), "TheCounter.Tests", Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(dir);
+			return dir;
+		}
+
+		/// <summary>Writes a bitmap of one colour; paint may change pixels before it is saved.</summary>
+		public static string Image(string dir, string name, int width, int height, Color color, Action<Bitmap> paint = null)
+		{
+			string file = Path.Combine(dir, name);
+			using (Bitmap bmp = new Bitmap(width, height))
+			{
+				using (Graphics g = Graphics.FromImage(bmp))
+				{
+					g.Clear(color);
+				}
+				if (paint != null)
+				{
+					paint(bmp);
+				}
+				bmp.Save(file, System.Drawing.Imaging.ImageFormat.Bmp);
+			}
+			return file;
+		}
+
+		/// <summary>As Main and the Open dialog do: the chosen files, then the form shown.</summary>
+		public static MainForm Open(params string[] files)
+		{
+			MainForm form = new MainForm();
+			OpenFileDialog dialog = (OpenFileDialog)Get(form, "openFileDialog1");
+			typeof(FileDialog).GetField("fileNames", All).SetValue(dialog, files);
+			Set(form, "fileNo", 0);
+			form.Show();
+			Application.DoEvents();
+			return form;
+		}
+
+		public static void Close(MainForm form)
+		{
+			form.Close();
+			((System.Timers.Timer)Get(form, "timer1")).Enabled = false;
+			form.Dispose();
+		}
+
+		public static object Get(object target, string name)
+		{
+			FieldInfo field = target.GetType().GetField(name, All);
+			return field != null ? field.GetValue(target) : target.GetType().GetProperty(name, All).GetValue(target, null);
+		}
+
+		public static void Set(object target, string name, object value)
+		{
+			FieldInfo field = target.GetType().GetField(name, All);
+			if (field != null)
+			{
+				field.SetValue(target, value);
+			}
+			else
+			{
+				target.GetType().GetProperty(name, All).SetValue(target, value, null);
+			}
+		}
+
+		public static object Call(object target, string name, params object[] args)
+		{
+			Type[] types = Array.ConvertAll(args, a => a.GetType());
+			return target.GetType().GetMethod(name, All, null, types, null).Invoke(target, args);
+		}
+
+		/// <summary>A menu choice or button click.</summary>
+		public static void Click(MainForm form, string handler)
+		{
+			Call(form, handler, form, EventArgs.Empty);
+		}
+
+		/// <summary>Presses and releases a mouse button on the picture at image point (x,y), at real size.</summary>
+		public static void Mouse(MainForm form, MouseButtons button, int x, int y)
+		{
+			Call(form, "PictureBox1MouseDown", Get(form, "pictureBox1"), new MouseEventArgs(button, 1, x, y, 0));
+			Call(form, "PictureBox1MouseUp", Get(form, "pictureBox1"), new MouseEventArgs(button, 1, x, y, 0));
+		}
+
+		public static string[] Items(MainForm form, string listBox)
+		{
+			ListBox list = (ListBox)Get(form, listBox);
+			string[] items = new string[list.Items.Count];
+			list.Items.CopyTo(items, 0);
+			return items;
+		}
+
+		/// <summary>
+		/// Runs open, which shows a modal window, and hands that window to act as soon as it is
+		/// shown; the window is closed afterwards if act left it open.
+		/// </summary>
+		public static void WhileModal(Action open, Action<Form> act)
+		{
+			Timer timer = new Timer();
+			timer.Interval = 50;
+			timer.Tick += delegate
+			{
+				foreach (Form shown in Application.OpenForms)
+				{
+					if (shown.Modal && shown.Visible)
+					{
+						timer.Stop();
+						act(shown);
+						if (shown.Visible)
+						{
+							shown.Close();
+						}
+						return;
+					}
+				}
+			};
+			timer.Start();
+			open();
+			timer.Dispose();
+		}
+	}
+}
