@@ -275,7 +275,7 @@ namespace TheCounter
             rkSoftware=rkSoftware.OpenSubKey("TheCounter",true);
             R= System.Convert.ToByte(rkSoftware.GetValue("FrameColorR",255));
             G= System.Convert.ToByte(rkSoftware.GetValue("FrameColorG",255));
-            B=System.Convert.ToByte(rkSoftware.GetValue("frameColorB",255));
+            B=System.Convert.ToByte(rkSoftware.GetValue("FrameColorB",255));
             rkSoftware.Close();
             return System.Drawing.Color.FromArgb(R,G,B);
         }
