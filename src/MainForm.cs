@@ -2570,13 +2570,13 @@ namespace TheCounter
 			Reg.unit u=Reg.loadUnit();
 			if(this.radioButtonEllipse.Checked)
 			{
-				// The preview uses the panel width for both centre coordinates and scales the
+				// The preview is centred on the panel, on its width and its height, and scales the
 				// shape by the current zoom.
-				e.Graphics.DrawEllipse(p,this.panelPreview.ClientSize.Width/2-(int)(this.numericUpDownShpWidth.Value/2)*this.zoom,this.panelPreview.ClientSize.Width/2-(int)(this.numericUpDownShpHeight.Value/2)*this.zoom,(int) this.numericUpDownShpWidth.Value*this.zoom, (int) this.numericUpDownShpHeight.Value*this.zoom);
+				e.Graphics.DrawEllipse(p,this.panelPreview.ClientSize.Width/2-(int)(this.numericUpDownShpWidth.Value/2)*this.zoom,this.panelPreview.ClientSize.Height/2-(int)(this.numericUpDownShpHeight.Value/2)*this.zoom,(int) this.numericUpDownShpWidth.Value*this.zoom, (int) this.numericUpDownShpHeight.Value*this.zoom);
 			}
 			else
 			{
-				e.Graphics.DrawRectangle(p,this.panelPreview.ClientSize.Width/2-(int)(this.numericUpDownShpWidth.Value/2)*this.zoom,this.panelPreview.ClientSize.Width/2-(int)(this.numericUpDownShpHeight.Value/2)*this.zoom,(int) this.numericUpDownShpWidth.Value*this.zoom, (int) this.numericUpDownShpHeight.Value*this.zoom);
+				e.Graphics.DrawRectangle(p,this.panelPreview.ClientSize.Width/2-(int)(this.numericUpDownShpWidth.Value/2)*this.zoom,this.panelPreview.ClientSize.Height/2-(int)(this.numericUpDownShpHeight.Value/2)*this.zoom,(int) this.numericUpDownShpWidth.Value*this.zoom, (int) this.numericUpDownShpHeight.Value*this.zoom);
 			}
 			SolidBrush sB=new SolidBrush(p.Color);
 			e.Graphics.DrawString(((int) this.numericUpDownShpWidth.Value*u.factor).ToString("F1")+"X"+((int) this.numericUpDownShpHeight.Value*u.factor).ToString("F1")+u.name,new Font("Verdana",18f,GraphicsUnit.Pixel),sB,0,0);
