@@ -2640,9 +2640,8 @@ namespace TheCounter
 			results.Add("");
 			for(int a=0;a<this.listBoxROIs.Items.Count;a++)
 			{
-				// ROI labels here are 0-based list positions, not the ROI numbers shown in the ROI
-				// list.
-				results.Add("ROI-"+a.ToString()+":");
+				// Each block is headed with the ROI number shown in the ROI list.
+				results.Add("ROI-"+(this.rOIs[a] as regionOfInterest).no.ToString()+":");
 				if(this.class1.Count>0)
 				{
 					instances=0;

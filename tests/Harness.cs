@@ -97,6 +97,7 @@ namespace TheCounter.Tests
 		public static void Click(MainForm form, string handler)
 		{
 			Call(form, handler, form, EventArgs.Empty);
+			Application.DoEvents();
 		}
 
 		/// <summary>Presses and releases a mouse button on the picture at image point (x,y), at real size.</summary>

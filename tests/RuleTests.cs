@@ -3,9 +3,9 @@ using Xunit;
 
 namespace TheCounter.Tests
 {
-	public class RegTests
+	public class RuleTests
 	{
-		public RegTests()
+		public RuleTests()
 		{
 			Harness.ClearSettings();
 		}
