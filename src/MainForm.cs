@@ -1776,10 +1776,10 @@ namespace TheCounter
 					case 0://ROI's
 						if(this.haveMouse)
 						{
-							// The ROI is built from the press point to the release point; a drag
-							// up or left gives negative width or height, which is passed to
-							// checkBounds as is.
-							Rectangle r=new Rectangle(this.origin.X,this.origin.Y,e.X-this.origin.X,e.Y-this.origin.Y);
+							// The ROI spans the press and release points as drawSelectionRect shows
+							// it: left and top from the smaller coordinates, whatever the drag
+							// direction.
+							Rectangle r=new Rectangle(Math.Min(this.origin.X,e.X),Math.Min(this.origin.Y,e.Y),Math.Abs(e.X-this.origin.X),Math.Abs(e.Y-this.origin.Y));
 							this.resizeROI(r);
 						}
 						this.haveMouse=false;//end ROI drawing

@@ -100,11 +100,18 @@ namespace TheCounter.Tests
 			Application.DoEvents();
 		}
 
-		/// <summary>Presses and releases a mouse button on the picture at image point (x,y), at real size.</summary>
+		/// <summary>Clicks a mouse button on the picture at image point (x,y), at real size.</summary>
 		public static void Mouse(MainForm form, MouseButtons button, int x, int y)
 		{
+			Drag(form, button, x, y, x, y);
+		}
+
+		/// <summary>Presses a mouse button at one image point and releases it at another, at real size.</summary>
+		public static void Drag(MainForm form, MouseButtons button, int x, int y, int toX, int toY)
+		{
 			Call(form, "PictureBox1MouseDown", Get(form, "pictureBox1"), new MouseEventArgs(button, 1, x, y, 0));
-			Call(form, "PictureBox1MouseUp", Get(form, "pictureBox1"), new MouseEventArgs(button, 1, x, y, 0));
+			Call(form, "PictureBox1MouseMove", Get(form, "pictureBox1"), new MouseEventArgs(button, 0, toX, toY, 0));
+			Call(form, "PictureBox1MouseUp", Get(form, "pictureBox1"), new MouseEventArgs(button, 1, toX, toY, 0));
 		}
 
 		public static string[] Items(MainForm form, string listBox)

@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
@@ -23,6 +24,37 @@ namespace TheCounter.Tests
 				Assert.Contains("first.bmp [", form.Text);
 				Assert.Contains("X] [400.00x300.00 Pixels] [1.00 pixels/Pixels]", form.Text);
 				Assert.Equal(new Size(400, 300), ((PictureBox)Harness.Get(form, "pictureBox1")).Image.Size);
+			}
+			finally
+			{
+				Harness.Close(form);
+			}
+		}
+
+		[Fact]
+		public void RegionsOfInterestAreAddedMovedResizedDrawnAndRemoved()
+		{
+			MainForm form = Harness.Open(Harness.Image(Harness.Folder(), "first.bmp", 400, 300, Color.Gray));
+			try
+			{
+				ArrayList regions = (ArrayList)Harness.Get(form, "rOIs");
+				Harness.Click(form, "MenuItemRealClick");
+				Harness.Click(form, "ButtonNewROIClick");
+				Assert.Equal(new[] { "ROI-1 [100.00X100.00Pixels]" }, Harness.Items(form, "listBoxROIs"));
+				Harness.Call(form, "MainFormKeyPress", form, new KeyPressEventArgs('*'));
+				Harness.Call(form, "MainFormKeyPress", form, new KeyPressEventArgs('3'));
+				Assert.Equal(new Rectangle(1, 1, 101, 100), ((MainForm.regionOfInterest)regions[0]).rect);
+				Assert.Equal(new[] { "ROI-1 [101.00X100.00Pixels]" }, Harness.Items(form, "listBoxROIs"));
+				Harness.Mouse(form, MouseButtons.Right, 50, 60);
+				Assert.Equal(new Rectangle(50, 60, 101, 100), ((MainForm.regionOfInterest)regions[0]).rect);
+
+				Harness.Drag(form, MouseButtons.Left, 300, 250, 200, 150);
+				Assert.Equal(new Rectangle(200, 150, 100, 100), ((MainForm.regionOfInterest)regions[0]).rect);
+				Harness.Drag(form, MouseButtons.Left, 10, 20, 40, 60);
+				Assert.Equal(new Rectangle(10, 20, 30, 40), ((MainForm.regionOfInterest)regions[0]).rect);
+
+				Harness.Click(form, "ButtonRemoveROIClick");
+				Assert.Empty(Harness.Items(form, "listBoxROIs"));
 			}
 			finally
 			{
