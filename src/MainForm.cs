@@ -2248,8 +2248,11 @@ namespace TheCounter
 			if(this.baseImage!=null)
 			{
 				// The previous image is disposed before loading the next one, and a collection is
-				// forced so its memory is reclaimed before the new bitmap is allocated.
+				// forced so its memory is reclaimed before the new bitmap is allocated; nothing
+				// may paint it meanwhile, as the error message below lets the window repaint.
+				this.pictureBox1.Image=null;
 				this.baseImage.Dispose();
+				this.baseImage=null;
 				GC.Collect();
 				GC.WaitForPendingFinalizers();
 			}
