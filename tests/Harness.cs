@@ -49,6 +49,24 @@ namespace TheCounter.Tests
 			return file;
 		}
 
+		/// <summary>
+		/// Columns alternate between (50,60,70) on even x and (10,20,30) on odd x, so the colour
+		/// statistics of any region are known.
+		/// </summary>
+		public static string Stripes(string dir, string name)
+		{
+			return Image(dir, name, 400, 300, Color.FromArgb(10, 20, 30), delegate(Bitmap bmp)
+			{
+				for (int x = 0; x < bmp.Width; x += 2)
+				{
+					for (int y = 0; y < bmp.Height; y++)
+					{
+						bmp.SetPixel(x, y, Color.FromArgb(50, 60, 70));
+					}
+				}
+			});
+		}
+
 		/// <summary>As Main and the Open dialog do: the chosen files, then the form shown.</summary>
 		public static MainForm Open(params string[] files)
 		{
