@@ -132,6 +132,20 @@ namespace TheCounter.Tests
 			Call(form, "PictureBox1MouseUp", Get(form, "pictureBox1"), new MouseEventArgs(button, 1, toX, toY, 0));
 		}
 
+		/// <summary>
+		/// On the Measure tab: a right click starts the outline at the first point, left clicks add
+		/// the others, a right click closes it.
+		/// </summary>
+		public static void Outline(MainForm form, params int[] xy)
+		{
+			Mouse(form, MouseButtons.Right, xy[0], xy[1]);
+			for (int i = 2; i < xy.Length; i += 2)
+			{
+				Mouse(form, MouseButtons.Left, xy[i], xy[i + 1]);
+			}
+			Mouse(form, MouseButtons.Right, xy[0], xy[1]);
+		}
+
 		public static string[] Items(MainForm form, string listBox)
 		{
 			ListBox list = (ListBox)Get(form, listBox);

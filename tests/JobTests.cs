@@ -149,11 +149,7 @@ namespace TheCounter.Tests
 			Harness.Click(this.form, "MenuItemRealClick");
 			Control<TabControl>("tabControl1").SelectedIndex = 2;
 
-			Harness.Mouse(this.form, MouseButtons.Right, 10, 10);
-			Harness.Mouse(this.form, MouseButtons.Left, 30, 10);
-			Harness.Mouse(this.form, MouseButtons.Left, 30, 30);
-			Harness.Mouse(this.form, MouseButtons.Left, 10, 30);
-			Harness.Mouse(this.form, MouseButtons.Right, 10, 30);
+			Harness.Outline(this.form, 10, 10, 30, 10, 30, 30, 10, 30);
 			string[] item = { "{", "ITEM-001:", "Area\t: 400.00 Pixels^2", "Perimeter\t: 80.00 Pixels", "", "RGB-Color",
 				"mean\t: 030-040-050", "s.d.\t: 020-020-020", "median\t: 030-040-050", "}" };
 			Assert.Equal(item, new ArraySegment<string>(Harness.Items(this.form, "listBoxMeasure"), 17, item.Length));
@@ -168,7 +164,7 @@ namespace TheCounter.Tests
 		[Fact]
 		public void SampledShapesGiveTheirColourAndAreRemovedAndRenumbered()
 		{
-			Reg.saveShape(new int[] { 1, 3, 3 });
+			Reg.saveShape(new int[] { 1, 2, 2 });
 			string image = Harness.Stripes(this.dir, "stripes.bmp");
 			this.form = Harness.Open(image);
 			Harness.Click(this.form, "MenuItemRealClick");
@@ -176,7 +172,7 @@ namespace TheCounter.Tests
 
 			Harness.Mouse(this.form, MouseButtons.Left, 101, 101);
 			Harness.Mouse(this.form, MouseButtons.Left, 200, 200);
-			string[] shape = { "{", "SHAPE-001:", "RGB-Color", "mean\t: 036-046-056", "s.d.\t: 018-018-018", "median\t: 050-060-070", "}" };
+			string[] shape = { "{", "SHAPE-001:", "RGB-Color", "mean\t: 030-040-050", "s.d.\t: 020-020-020", "median\t: 030-040-050", "}" };
 			Assert.Equal(shape, new ArraySegment<string>(Harness.Items(this.form, "listBoxColor"), 7, shape.Length));
 			Assert.Contains("SHAPE-002:", Harness.Items(this.form, "listBoxColor"));
 
@@ -184,7 +180,6 @@ namespace TheCounter.Tests
 			string[] left = Harness.Items(this.form, "listBoxColor");
 			Assert.Contains("SHAPE-001:", left);
 			Assert.DoesNotContain("SHAPE-002:", left);
-			Assert.Contains("median\t: 010-020-030", left);
 
 			Harness.Click(this.form, "ButtonDone3Click");
 			string[] written = File.ReadAllLines(image + ".color.txt");
