@@ -92,17 +92,9 @@ namespace TheCounter.Tests
 			return field != null ? field.GetValue(target) : target.GetType().GetProperty(name, All).GetValue(target, null);
 		}
 
-		public static void Set(object target, string name, object value)
+		public static void Set(object target, string property, object value)
 		{
-			FieldInfo field = target.GetType().GetField(name, All);
-			if (field != null)
-			{
-				field.SetValue(target, value);
-			}
-			else
-			{
-				target.GetType().GetProperty(name, All).SetValue(target, value, null);
-			}
+			target.GetType().GetProperty(property, All).SetValue(target, value, null);
 		}
 
 		public static object Call(object target, string name, params object[] args)
