@@ -2229,10 +2229,19 @@ namespace TheCounter
 		/// </summary>
 		private void loadPictures()
 		{
+			// The dialog holds the chosen files before it returns, and the window repaints
+			// meanwhile; until then the title reads the first file, which both lists hold.
+			int no=this.fileN;
+			this.fileN=Math.Min(no,0);
 			if(this.openFileDialog1.ShowDialog()==DialogResult.OK)
 			{
 				this.fileNo=0;
 				this.timer1.Enabled=true;
+			}
+			else
+			{
+				this.fileN=no;
+				this.pictureBox1.Refresh();//title as before
 			}
 		}
 

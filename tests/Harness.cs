@@ -79,6 +79,20 @@ namespace TheCounter.Tests
 			return form;
 		}
 
+		/// <summary>File > Open through the real dialog: the name typed and Open pressed, or Cancel where file is null.</summary>
+		public static void OpenAgain(MainForm form, string file)
+		{
+			FileDialog dialog = (FileDialog)Get(form, "openFileDialog1");
+			WhileModal(() => Click(form, "MenuItemOpenClick"), shown =>
+			{
+				if (file != null)
+				{
+					((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", All).GetValue(dialog)).Text = file;
+					((Button)typeof(FileDialog).GetField("openSaveButton", All).GetValue(dialog)).PerformClick();
+				}
+			});
+		}
+
 		public static void Close(MainForm form)
 		{
 			form.Close();

@@ -55,8 +55,8 @@ namespace TheCounter.Tests
 		{
 			string unreadable = Path.Combine(this.dir, "broken.bmp");
 			File.WriteAllText(unreadable, "not an image");
-			this.form = Harness.Open(Harness.Image(this.dir, "a.bmp", 400, 300, Color.Gray), unreadable,
-				Harness.Image(this.dir, "c.bmp", 200, 100, Color.Gray));
+			string first = Harness.Image(this.dir, "a.bmp", 400, 300, Color.Gray);
+			this.form = Harness.Open(first, unreadable, Harness.Image(this.dir, "c.bmp", 200, 100, Color.Gray));
 			string warning = null;
 
 			Harness.WhileModal(() => Harness.Click(this.form, "MenuItemNextClick"), shown => warning = shown.Text);
@@ -67,6 +67,19 @@ namespace TheCounter.Tests
 			Harness.Click(this.form, "MenuItemPreviousClick");
 			Assert.Contains("c.bmp [", this.form.Text);
 			Harness.WhileModal(() => Harness.Click(this.form, "MenuItemPreviousClick"), shown => { });
+			Assert.Contains("a.bmp [", this.form.Text);
+
+			// File > Open: Cancel keeps the image and its place; chosen files restart at the first.
+			Harness.Click(this.form, "MenuItemPreviousClick");
+			Harness.OpenAgain(this.form, null);
+			Assert.Contains("c.bmp [", this.form.Text);
+			Harness.Click(this.form, "MenuItemNextClick");
+			Assert.Contains("a.bmp [", this.form.Text);
+			Harness.Click(this.form, "MenuItemPreviousClick");
+			Harness.OpenAgain(this.form, first);
+			Assert.Contains("a.bmp [", this.form.Text);
+			Assert.Equal(new Size(400, 300), Control<PictureBox>("pictureBox1").Image.Size);
+			Harness.Click(this.form, "MenuItemNextClick");
 			Assert.Contains("a.bmp [", this.form.Text);
 		}
 
