@@ -417,7 +417,7 @@ namespace TheCounter
 			this.buttonCentFit.FlatStyle=System.Windows.Forms.FlatStyle.Popup;
 			this.buttonCentFit.Location=new System.Drawing.Point(17,271);
 			this.buttonCentFit.Name="buttonCentFit";
-			this.buttonCentFit.Size=new System.Drawing.Size(152,21);
+			this.buttonCentFit.Size=new System.Drawing.Size(152,22);
 			this.buttonCentFit.TabIndex=4;
 			this.buttonCentFit.Text="Center && Fit";
 			this.buttonCentFit.Click+=new System.EventHandler(this.ButtonCentFitClick);
@@ -636,7 +636,7 @@ namespace TheCounter
 			this.buttonClear3.FlatStyle=System.Windows.Forms.FlatStyle.Popup;
 			this.buttonClear3.Location=new System.Drawing.Point(27,253);
 			this.buttonClear3.Name="buttonClear3";
-			this.buttonClear3.Size=new System.Drawing.Size(136,21);
+			this.buttonClear3.Size=new System.Drawing.Size(136,22);
 			this.buttonClear3.TabIndex=2;
 			this.buttonClear3.Text="Clear";
 			this.buttonClear3.Click+=new System.EventHandler(this.ButtonClear3Click);
@@ -714,7 +714,7 @@ namespace TheCounter
 			this.buttonDone.FlatStyle=System.Windows.Forms.FlatStyle.Popup;
 			this.buttonDone.Location=new System.Drawing.Point(25,337);
 			this.buttonDone.Name="buttonDone";
-			this.buttonDone.Size=new System.Drawing.Size(136,21);
+			this.buttonDone.Size=new System.Drawing.Size(136,22);
 			this.buttonDone.TabIndex=1;
 			this.buttonDone.Text="Done";
 			this.buttonDone.Click+=new System.EventHandler(this.ButtonDoneClick);
@@ -845,7 +845,7 @@ namespace TheCounter
 			this.buttonDone2.FlatStyle=System.Windows.Forms.FlatStyle.Popup;
 			this.buttonDone2.Location=new System.Drawing.Point(25,45);
 			this.buttonDone2.Name="buttonDone2";
-			this.buttonDone2.Size=new System.Drawing.Size(136,21);
+			this.buttonDone2.Size=new System.Drawing.Size(136,22);
 			this.buttonDone2.TabIndex=3;
 			this.buttonDone2.Text="Done";
 			this.buttonDone2.Click+=new System.EventHandler(this.ButtonDone2Click);
@@ -853,7 +853,7 @@ namespace TheCounter
 			this.buttonDone3.FlatStyle=System.Windows.Forms.FlatStyle.Popup;
 			this.buttonDone3.Location=new System.Drawing.Point(27,288);
 			this.buttonDone3.Name="buttonDone3";
-			this.buttonDone3.Size=new System.Drawing.Size(136,21);
+			this.buttonDone3.Size=new System.Drawing.Size(136,22);
 			this.buttonDone3.TabIndex=3;
 			this.buttonDone3.Text="Done";
 			this.buttonDone3.Click+=new System.EventHandler(this.ButtonDone3Click);
@@ -901,7 +901,7 @@ namespace TheCounter
 			this.buttonRemoveROI.FlatStyle=System.Windows.Forms.FlatStyle.Popup;
 			this.buttonRemoveROI.Location=new System.Drawing.Point(17,238);
 			this.buttonRemoveROI.Name="buttonRemoveROI";
-			this.buttonRemoveROI.Size=new System.Drawing.Size(152,21);
+			this.buttonRemoveROI.Size=new System.Drawing.Size(152,22);
 			this.buttonRemoveROI.TabIndex=2;
 			this.buttonRemoveROI.Text="Remove ROI";
 			this.buttonRemoveROI.Click+=new System.EventHandler(this.ButtonRemoveROIClick);
