@@ -550,7 +550,7 @@ namespace TheCounter
 			this.menuItem5.Index=1;
 			this.menuItem5.Text="-";
 			// openFileDialog1
-			this.openFileDialog1.Filter="IMAGES|*.BMP;*.JPG;*.JPEG;*.GIF;*.PNG;*.TIF;*.TIFF;*.WMF;*.EMF;*.EXIF|all files (*.*)|*.*";
+			this.openFileDialog1.Filter="IMAGES|*.BMP;*.JPG;*.JPEG;*.GIF;*.PNG;*.TIF;*.TIFF;*.WMF;*.EMF;*.EXIF;*.bmp;*.jpg;*.jpeg;*.gif;*.png;*.tif;*.tiff;*.wmf;*.emf;*.exif|all files (*.*)|*.*";
 			this.openFileDialog1.Multiselect=true;
 			this.openFileDialog1.Title="Open Image...";
 			// menuItem7
