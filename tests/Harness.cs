@@ -79,16 +79,29 @@ namespace TheCounter.Tests
 			return form;
 		}
 
-		/// <summary>File > Open through the real dialog: the name typed and Open pressed, or Cancel where file is null.</summary>
+		/// <summary>File > Open through the real dialog: the name typed and Open pressed, or Cancel pressed where file is null.</summary>
 		public static void OpenAgain(MainForm form, string file)
 		{
 			FileDialog dialog = (FileDialog)Get(form, "openFileDialog1");
 			WhileModal(() => Click(form, "MenuItemOpenClick"), shown =>
 			{
+				// Mono's dialog draws the images' thumbnails on a thread that waits for this one while it
+				// holds a lock, and closing the dialog takes that lock: it is taken here first, letting
+				// that thread's drawing through, so that the dialog closes without waiting for it.
+				object thumbnails = Get(typeof(FileDialog).GetField("mwfFileView", All).GetValue(dialog), "thumbCreator");
+				object busy = thumbnails == null ? null : Get(thumbnails, "lockobject");
+				while (busy != null && !System.Threading.Monitor.TryEnter(busy))
+				{
+					Application.DoEvents();
+				}
 				if (file != null)
 				{
 					((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", All).GetValue(dialog)).Text = file;
-					((Button)typeof(FileDialog).GetField("openSaveButton", All).GetValue(dialog)).PerformClick();
+				}
+				((Button)typeof(FileDialog).GetField(file != null ? "openSaveButton" : "cancelButton", All).GetValue(dialog)).PerformClick();
+				if (busy != null)
+				{
+					System.Threading.Monitor.Exit(busy);
 				}
 			});
 		}
