@@ -83,12 +83,13 @@ namespace TheCounter.Tests
 		public static void OpenAgain(MainForm form, string file)
 		{
 			FileDialog dialog = (FileDialog)Get(form, "openFileDialog1");
+			Func<string, object> part = name => typeof(FileDialog).GetField(name, All).GetValue(dialog);
 			WhileModal(() => Click(form, "MenuItemOpenClick"), shown =>
 			{
 				// Mono's dialog draws the images' thumbnails on a thread that waits for this one while it
 				// holds a lock, and closing the dialog takes that lock: it is taken here first, letting
 				// that thread's drawing through, so that the dialog closes without waiting for it.
-				object thumbnails = Get(typeof(FileDialog).GetField("mwfFileView", All).GetValue(dialog), "thumbCreator");
+				object thumbnails = Get(part("mwfFileView"), "thumbCreator");
 				object busy = thumbnails == null ? null : Get(thumbnails, "lockobject");
 				while (busy != null && !System.Threading.Monitor.TryEnter(busy))
 				{
@@ -96,9 +97,9 @@ namespace TheCounter.Tests
 				}
 				if (file != null)
 				{
-					((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", All).GetValue(dialog)).Text = file;
+					((ComboBox)part("fileNameComboBox")).Text = file;
 				}
-				((Button)typeof(FileDialog).GetField(file != null ? "openSaveButton" : "cancelButton", All).GetValue(dialog)).PerformClick();
+				((Button)part(file != null ? "openSaveButton" : "cancelButton")).PerformClick();
 				if (busy != null)
 				{
 					System.Threading.Monitor.Exit(busy);
