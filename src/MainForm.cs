@@ -1308,9 +1308,9 @@ namespace TheCounter
 			}
 			if(this.menuItemScreenShot.Checked)
 			{
-				// Markers are drawn onto a clone of the original image at full resolution,
-				// independent of the current zoom.
-				Bitmap screenShot=(this.baseImage.Clone()) as Bitmap;
+				// Markers are drawn onto a full-resolution copy of the original image, independent of
+				// the current zoom; the copy is 32-bit, so palette images and metafiles can be drawn on.
+				Bitmap screenShot=new Bitmap(this.baseImage);
 				Graphics g=Graphics.FromImage(screenShot);
 				Color penCol=this.colorDialog1.Color;
 
@@ -1431,7 +1431,7 @@ namespace TheCounter
 			}
 			if(this.menuItemScreenShot.Checked)
 			{
-				Bitmap screenShot=(this.baseImage.Clone()) as Bitmap;
+				Bitmap screenShot=new Bitmap(this.baseImage);
 				Graphics g=Graphics.FromImage(screenShot);
 				
 				Color penCol=this.colorDialog1.Color;
@@ -1541,7 +1541,7 @@ namespace TheCounter
 			if(this.menuItemScreenShot.Checked)
 			{
 				
-				Bitmap screenShot=(this.baseImage.Clone()) as Bitmap;
+				Bitmap screenShot=new Bitmap(this.baseImage);
 				Graphics g=Graphics.FromImage(screenShot);
 				Color penCol=this.colorDialog1.Color;
 

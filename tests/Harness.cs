@@ -30,8 +30,8 @@ namespace TheCounter.Tests
 			return dir;
 		}
 
-		/// <summary>Writes a bitmap of one colour; paint may change pixels before it is saved.</summary>
-		public static string Image(string dir, string name, int width, int height, Color color, Action<Bitmap> paint = null)
+		/// <summary>Writes a bitmap of one colour, as BMP unless format says otherwise; paint may change pixels before it is saved.</summary>
+		public static string Image(string dir, string name, int width, int height, Color color, Action<Bitmap> paint = null, System.Drawing.Imaging.ImageFormat format = null)
 		{
 			string file = Path.Combine(dir, name);
 			using (Bitmap bmp = new Bitmap(width, height))
@@ -44,7 +44,7 @@ namespace TheCounter.Tests
 				{
 					paint(bmp);
 				}
-				bmp.Save(file, System.Drawing.Imaging.ImageFormat.Bmp);
+				bmp.Save(file, format ?? System.Drawing.Imaging.ImageFormat.Bmp);
 			}
 			return file;
 		}

@@ -132,7 +132,8 @@ namespace TheCounter.Tests
 		public void CountsMarkersPerClassAndRegionAndWritesThemOnDone()
 		{
 			string first = Harness.Image(this.dir, "first.bmp", 400, 300, Color.Gray);
-			this.form = Harness.Open(first, Harness.Image(this.dir, "second.bmp", 400, 300, Color.Gray));
+			string second = Harness.Image(this.dir, "second.gif", 400, 300, Color.Gray, null, System.Drawing.Imaging.ImageFormat.Gif);
+			this.form = Harness.Open(first, second);
 			Harness.Click(this.form, "MenuItemRealClick");
 			Harness.Click(this.form, "ButtonNewROIClick");
 			Control<TabControl>("tabControl1").SelectedIndex = 1;
@@ -150,8 +151,13 @@ namespace TheCounter.Tests
 			Assert.Equal("Particle counting results for " + first, written[0]);
 			Assert.Equal(results, new ArraySegment<string>(written, 4, results.Length));
 			Assert.True(File.Exists(first + ".count.bmp"));
-			Assert.Contains("second.bmp [", this.form.Text);
+			Assert.Contains("second.gif [", this.form.Text);
 			Assert.Empty(Harness.Items(this.form, "listBoxCount"));
+
+			// A palette image gets its marked-up copy too.
+			Harness.Click(this.form, "ButtonDoneClick");
+			Assert.True(File.Exists(second + ".count.bmp"));
+			Assert.Contains("first.bmp [", this.form.Text);
 		}
 
 		[Fact]
