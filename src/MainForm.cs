@@ -3028,6 +3028,8 @@ namespace TheCounter
 			ArrayList rows=new ArrayList();
 			ArrayList blus=new ArrayList();
 			Region lRegion=new Region(item.gPath);//use for indetermination of included pixels
+			// A shape that runs off the image samples only the pixels inside it.
+			lRegion.Intersect(new Rectangle(0,0,this.baseImage.Width,this.baseImage.Height));
 			
 			try
 			{

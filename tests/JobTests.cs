@@ -190,10 +190,14 @@ namespace TheCounter.Tests
 			Control<TabControl>("tabControl1").SelectedIndex = 3;
 
 			Harness.Mouse(this.form, MouseButtons.Left, 101, 101);
-			Harness.Mouse(this.form, MouseButtons.Left, 200, 200);
+			string error = null;
+			Harness.WhileModal(() => Harness.Mouse(this.form, MouseButtons.Left, 0, 0), shown => error = shown.Text);
+			Assert.Null(error);
 			string[] shape = { "{", "SHAPE-001:", "RGB-Color", "mean\t: 030-040-050", "s.d.\t: 020-020-020", "median\t: 030-040-050", "}" };
 			Assert.Equal(shape, new ArraySegment<string>(Harness.Items(this.form, "listBoxColor"), 7, shape.Length));
-			Assert.Contains("SHAPE-002:", Harness.Items(this.form, "listBoxColor"));
+			// The shape at the corner runs off the image and samples the one pixel inside it.
+			string[] corner = { "{", "SHAPE-002:", "RGB-Color", "mean\t: 050-060-070", "s.d.\t: 000-000-000", "median\t: 050-060-070", "}" };
+			Assert.Equal(corner, new ArraySegment<string>(Harness.Items(this.form, "listBoxColor"), 15, corner.Length));
 
 			Harness.Mouse(this.form, MouseButtons.Right, 101, 101);
 			string[] left = Harness.Items(this.form, "listBoxColor");
