@@ -2247,7 +2247,7 @@ namespace TheCounter
 
 		/// <summary>
 		/// Loads the current fileNo image, or on failure scans in the last travel direction until
-		/// some file loads; if no selected file loads, that scan never ends.
+		/// some file loads; if no selected file loads, it asks for other files until one does.
 		/// </summary>
 		private void openImageFile()
 		{
@@ -2280,6 +2280,7 @@ namespace TheCounter
 					+"Probably the image file is corrupt.\n"
 					+"Next image file has been loaded.","Error",MessageBoxButtons.OK,MessageBoxIcon.Warning,MessageBoxDefaultButton.Button1);
 				pic=null;
+				int start=this.fileN;
 				while(pic==null)
 				{//scan for next valid picture
 					if(up)
@@ -2299,6 +2300,14 @@ namespace TheCounter
 					if(this.fileN>openFileDialog1.FileNames.GetLength(0)-1)
 					{//wrap: continue with first index
 						this.fileN=0;
+					}
+					if(this.fileN==start)
+					{//none loads: ask for other files, as at the start
+						while(this.baseImage==null)
+						{
+							this.loadPictures();
+						}
+						return;
 					}
 					try
 					{

@@ -82,9 +82,15 @@ namespace TheCounter.Tests
 		/// <summary>File > Open through the real dialog: the name typed and Open pressed, or Cancel pressed where file is null.</summary>
 		public static void OpenAgain(MainForm form, string file)
 		{
+			WhileModal(() => Click(form, "MenuItemOpenClick"), Choose(form, file));
+		}
+
+		/// <summary>What OpenAgain does in the Open dialog, for a dialog that comes up among other windows.</summary>
+		public static Action<Form> Choose(MainForm form, string file)
+		{
 			FileDialog dialog = (FileDialog)Get(form, "openFileDialog1");
 			Func<string, object> part = name => typeof(FileDialog).GetField(name, All).GetValue(dialog);
-			WhileModal(() => Click(form, "MenuItemOpenClick"), shown =>
+			return shown =>
 			{
 				// Mono's dialog draws the images' thumbnails on a thread that waits for this one while it
 				// holds a lock, and closing the dialog takes that lock: it is taken here first, letting
@@ -104,7 +110,7 @@ namespace TheCounter.Tests
 				{
 					System.Threading.Monitor.Exit(busy);
 				}
-			});
+			};
 		}
 
 		public static void Close(MainForm form)
@@ -175,24 +181,30 @@ namespace TheCounter.Tests
 		}
 
 		/// <summary>
-		/// Runs open, which shows a modal window, and hands that window to act as soon as it is
-		/// shown; the window is closed afterwards if act left it open.
+		/// Runs open, which shows modal windows one after another, and hands each window to the
+		/// next of acts as soon as it is shown; the window is closed afterwards if act left it open.
 		/// </summary>
-		public static void WhileModal(Action open, Action<Form> act)
+		public static void WhileModal(Action open, params Action<Form>[] acts)
 		{
 			Timer timer = new Timer();
 			timer.Interval = 50;
+			int next = 0;
+			Form last = null;
 			timer.Tick += delegate
 			{
 				foreach (Form shown in Application.OpenForms)
 				{
-					if (shown.Modal && shown.Visible)
+					if (shown.Modal && shown.Visible && (last == null || !last.Visible))
 					{
-						timer.Stop();
-						act(shown);
+						acts[next++](shown);
 						if (shown.Visible)
 						{
 							shown.Close();
+						}
+						last = shown;
+						if (next == acts.Length)
+						{
+							timer.Stop();
 						}
 						return;
 					}

@@ -81,6 +81,12 @@ namespace TheCounter.Tests
 			Assert.Equal(new Size(400, 300), Control<PictureBox>("pictureBox1").Image.Size);
 			Harness.Click(this.form, "MenuItemNextClick");
 			Assert.Contains("a.bmp [", this.form.Text);
+
+			// Files of which none loads: the dialog comes again until one is chosen that does.
+			warning = null;
+			Harness.WhileModal(() => Harness.Click(this.form, "MenuItemOpenClick"), Harness.Choose(this.form, unreadable), shown => warning = shown.Text, Harness.Choose(this.form, first));
+			Assert.Equal("Error", warning);
+			Assert.Contains("a.bmp [", this.form.Text);
 		}
 
 		[Fact]
