@@ -2044,9 +2044,10 @@ namespace TheCounter
 				// gives pi*5*10, about 157.08.
 				double area=(Math.PI)*((height/2)*u.factor)*((width/2)*u.factor);
 				this.labelArea.Text="area:\t\t"+area.ToString("F2")+u.name+"^2";
-				// Perimeter approximation pi*((w+h) - sqrt(w*h)) on full axes; a circle of
-				// diameter 10 gives pi*(20-10), about 31.42, its exact circumference.
-				double peri=(Math.PI)*(1*(height*u.factor+width*u.factor)-Math.Sqrt(height*u.factor*width*u.factor));
+				// Ramanujan's perimeter approximation pi/2*(3(w+h) - sqrt((3w+h)(w+3h))) on full
+				// axes; a circle of diameter 10 gives pi*10, about 31.42, its exact circumference,
+				// and 100 x 2 px about 199.62.
+				double peri=(Math.PI/2)*(3*(height*u.factor+width*u.factor)-Math.Sqrt((3*height*u.factor+width*u.factor)*(height*u.factor+3*width*u.factor)));
 				this.labelPerim.Text="perimeter:\t"+peri.ToString("F2")+u.name;
 
 			}
