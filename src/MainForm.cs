@@ -2419,7 +2419,9 @@ namespace TheCounter
 					e.Graphics.DrawLine(wPen,10,9,10,16);
 					e.Graphics.DrawLine(wPen,10+ruler,9,10+ruler,16);
 					e.Graphics.DrawLine(wPen,10,10,10+ruler,10);
-					e.Graphics.DrawString(u.ruler.ToString()+u.name.ToString(),new Font("Verdana",18f,GraphicsUnit.Pixel),sB ,new Point(10,15));
+					Font rFont=new Font("Verdana",18f,GraphicsUnit.Pixel);
+					e.Graphics.DrawString(u.ruler.ToString()+u.name.ToString(),rFont,sB ,new Point(10,15));
+					rFont.Dispose();
 				}
 				switch(this.tabControl1.SelectedIndex)
 				{ 
@@ -2475,6 +2477,7 @@ namespace TheCounter
 							e.Graphics.FillRectangle(lFillCol,r);
 							
 						}
+						lFillCol.Dispose();
 						lFillCol= new SolidBrush(Color.FromArgb((int) this.numericUpDownFrameAlpha.Value,this.textBoxClass2.ForeColor));
 						foreach(Point p in this.class2)
 						{
@@ -2484,6 +2487,7 @@ namespace TheCounter
 							e.Graphics.FillRectangle(lFillCol,r);
 
 						}
+						lFillCol.Dispose();
 						lFillCol= new SolidBrush(Color.FromArgb((int) this.numericUpDownFrameAlpha.Value,this.textBoxClass3.ForeColor));
 						foreach(Point p in this.class3)
 						{
@@ -2492,6 +2496,7 @@ namespace TheCounter
 							e.Graphics.FillRectangle(lFillCol,r);
 
 						}
+						lFillCol.Dispose();
 						lFillCol= new SolidBrush(Color.FromArgb((int) this.numericUpDownFrameAlpha.Value,this.textBoxClass4.ForeColor));
 						foreach(Point p in this.class4)
 						{
@@ -2500,6 +2505,7 @@ namespace TheCounter
 							e.Graphics.FillRectangle(lFillCol,r);
 							
 						}
+						lFillCol.Dispose();
 						lFillCol= new SolidBrush(Color.FromArgb((int) this.numericUpDownFrameAlpha.Value,this.textBoxClass5.ForeColor));
 						foreach(Point p in this.class5)
 						{
@@ -2508,6 +2514,7 @@ namespace TheCounter
 							e.Graphics.FillRectangle(lFillCol,r);
 							
 						}
+						lFillCol.Dispose();
 						lFillCol= new SolidBrush(Color.FromArgb((int) this.numericUpDownFrameAlpha.Value,this.textBoxClass6.ForeColor));
 						foreach(Point p in this.class6)
 						{
@@ -2516,6 +2523,7 @@ namespace TheCounter
 							e.Graphics.FillRectangle(lFillCol,r);
 							
 						}
+						lFillCol.Dispose();
 						break;	
 					case 2://free measurement
 						if(this.rOIs.Count>0)
@@ -2534,9 +2542,12 @@ namespace TheCounter
 						{
 							e.Graphics.DrawPath(wPen,item.gPath);
 							SolidBrush lBrush=new SolidBrush(wPen.Color);
+							Font lFont=new Font("Verdana",18f,GraphicsUnit.Pixel);
 							Rectangle lRect=Rectangle.Truncate(item.gPath.GetBounds());
 							// Item numbers are drawn 20 px above the outline in the live view.
-							e.Graphics.DrawString(item.No.ToString("000"),new Font("Verdana",18f,GraphicsUnit.Pixel),lBrush,new Point(lRect.Left,lRect.Top-20));
+							e.Graphics.DrawString(item.No.ToString("000"),lFont,lBrush,new Point(lRect.Left,lRect.Top-20));
+							lBrush.Dispose();
+							lFont.Dispose();
 						}
 						//draw path as currently set up:
 						e.Graphics.DrawPath(wPen,this.gP);
@@ -2576,14 +2587,18 @@ namespace TheCounter
 						{
 							e.Graphics.DrawPath(wPen,item.gPath);
 							SolidBrush lBrush=new SolidBrush(wPen.Color);
+							Font lFont=new Font("Verdana",18f,GraphicsUnit.Pixel);
 							Rectangle lRect=Rectangle.Truncate(item.gPath.GetBounds());
-							e.Graphics.DrawString(item.No.ToString("000"),new Font("Verdana",18f,GraphicsUnit.Pixel),lBrush,new Point(lRect.Left,lRect.Top-20));
+							e.Graphics.DrawString(item.No.ToString("000"),lFont,lBrush,new Point(lRect.Left,lRect.Top-20));
+							lBrush.Dispose();
+							lFont.Dispose();
 						}
 						break;
 				}
 			}
 			wPen.Dispose();
 			sB.Dispose();
+			prForm.Dispose();
 		}
 
 		private void PanelPreviewPaint(object sender, System.Windows.Forms.PaintEventArgs e)
@@ -2892,6 +2907,7 @@ namespace TheCounter
 				this.mItems.Add(item);//add this path to the pool for possible further measurements.
 				this.gP.Reset();//clear old path
 				fw.Close();
+				lRegion.Dispose();
 				cols.Clear();
 				rows.Clear();
 				blus.Clear();
@@ -3134,6 +3150,7 @@ namespace TheCounter
 				this.shapes.Add(item);//add this path to the pool for possible further measurements.
 				this.gP.Reset();//clear old path
 				fw.Close();
+				lRegion.Dispose();
 				cols.Clear();
 				rows.Clear();
 				blus.Clear();
@@ -3324,6 +3341,7 @@ namespace TheCounter
 			m.Invert();
 			Point[] pts={pt};
 			m.TransformPoints(pts);
+			m.Dispose();
 			return pts[0];
 		}
 
