@@ -2775,9 +2775,9 @@ namespace TheCounter
 			mItem item=new mItem();
 			item.gPath=(this.gP.Clone()) as System.Drawing.Drawing2D.GraphicsPath;
 			item.No=this.mItems.Count+1;
-			ArrayList cols=new ArrayList();
-			ArrayList rows=new ArrayList();
-			ArrayList blus=new ArrayList();
+			ArrayList reds=new ArrayList();
+			ArrayList greens=new ArrayList();
+			ArrayList blues=new ArrayList();
 			// The region's scan rectangles cover exactly the pixels inside the path, which is used
 			// for both area and colour sampling.
 			Region lRegion=new Region(item.gPath);//use for indetermination of included pixels
@@ -2824,68 +2824,68 @@ namespace TheCounter
 							// image; that exception is rethrown, all others are shown and the item
 							// is kept with its partial values.
 							tempCol=(this.baseImage as Bitmap).GetPixel(tempRect.X+x,tempRect.Y+y);
-							cols.Add(tempCol.R);
+							reds.Add(tempCol.R);
 							mR+=tempCol.R;
-							rows.Add(tempCol.G);
+							greens.Add(tempCol.G);
 							mG+=tempCol.G;
-							blus.Add(tempCol.B);
+							blues.Add(tempCol.B);
 							mB+=tempCol.B;
 						}
 					}
 				}
-				cols.Sort();
+				reds.Sort();
 				System.Windows.Forms.Application.DoEvents();
-				rows.Sort();
+				greens.Sort();
 				System.Windows.Forms.Application.DoEvents();
-				blus.Sort();
+				blues.Sort();
 				System.Windows.Forms.Application.DoEvents();
-				if(cols.Count%2==1)
+				if(reds.Count%2==1)
 				{
-					byte R=(byte) cols[(cols.Count-1)/2];
-					byte G=(byte) rows[(rows.Count-1)/2];
-					byte B=(byte) blus[(blus.Count-1)/2];
+					byte R=(byte) reds[(reds.Count-1)/2];
+					byte G=(byte) greens[(greens.Count-1)/2];
+					byte B=(byte) blues[(blues.Count-1)/2];
 					item.medianCol=Color.FromArgb(R,G,B);
 				}
 				else
 				{
 					// For an even count the median is the truncated average of the two middle
 					// values; 10 and 13 give 11.
-					byte R=(byte)(((byte)cols[cols.Count/2]+((byte)cols[cols.Count/2-1]))/2);
-					byte G=(byte)(((byte)rows[rows.Count/2]+((byte)rows[rows.Count/2-1]))/2);
-					byte B=(byte)(((byte)blus[blus.Count/2]+((byte)blus[blus.Count/2-1]))/2);
+					byte R=(byte)(((byte)reds[reds.Count/2]+((byte)reds[reds.Count/2-1]))/2);
+					byte G=(byte)(((byte)greens[greens.Count/2]+((byte)greens[greens.Count/2-1]))/2);
+					byte B=(byte)(((byte)blues[blues.Count/2]+((byte)blues[blues.Count/2-1]))/2);
 					item.medianCol=Color.FromArgb(R,G,B);
 				}
 				
 				// Integer mean per channel; an empty region divides by zero and ends in the error
 				// message path.
-				byte RR=(byte)(mR/cols.Count);
-				byte GG=(byte)(mG/rows.Count);
-				byte BB=(byte)(mB/blus.Count);
+				byte RR=(byte)(mR/reds.Count);
+				byte GG=(byte)(mG/greens.Count);
+				byte BB=(byte)(mB/blues.Count);
 				item.meanCol=Color.FromArgb(RR,GG,BB);
 				
 				mR=0;mG=0;mB=0;
 				decimal sR=0;
 				decimal sG=0;
 				decimal sB=0;
-				foreach(byte b in cols)
+				foreach(byte b in reds)
 				{
 					sR+=(decimal) Math.Pow(b-item.meanCol.R,2);
 					System.Windows.Forms.Application.DoEvents();
 				}
-				foreach(byte b in rows)
+				foreach(byte b in greens)
 				{
 					sG+=(decimal) Math.Pow(b-item.meanCol.G,2);
 					System.Windows.Forms.Application.DoEvents();
 				}
-				foreach(byte b in blus)
+				foreach(byte b in blues)
 				{
 					sB+=(decimal) Math.Pow(b-item.meanCol.B,2);
 					System.Windows.Forms.Application.DoEvents();
 				}
 				// Population standard deviation (divide by n), truncated to a byte per channel.
-				RR=(byte) Math.Sqrt((double) (sR/cols.Count));
-				GG=(byte) Math.Sqrt((double) (sG/rows.Count));
-				BB=(byte) Math.Sqrt((double) (sB/blus.Count));
+				RR=(byte) Math.Sqrt((double) (sR/reds.Count));
+				GG=(byte) Math.Sqrt((double) (sG/greens.Count));
+				BB=(byte) Math.Sqrt((double) (sB/blues.Count));
 				item.sdCol=Color.FromArgb(RR,GG,BB);
 
 			}
@@ -2908,9 +2908,9 @@ namespace TheCounter
 				this.gP.Reset();//clear old path
 				fw.Close();
 				lRegion.Dispose();
-				cols.Clear();
-				rows.Clear();
-				blus.Clear();
+				reds.Clear();
+				greens.Clear();
+				blues.Clear();
 			}
 		}
 
@@ -3050,9 +3050,9 @@ namespace TheCounter
 			sItem item=new sItem();
 			item.gPath=(this.gP.Clone()) as System.Drawing.Drawing2D.GraphicsPath;
 			item.No=this.shapes.Count+1;
-			ArrayList cols=new ArrayList();
-			ArrayList rows=new ArrayList();
-			ArrayList blus=new ArrayList();
+			ArrayList reds=new ArrayList();
+			ArrayList greens=new ArrayList();
+			ArrayList blues=new ArrayList();
 			Region lRegion=new Region(item.gPath);//use for indetermination of included pixels
 			// A shape that runs off the image samples only the pixels inside it.
 			lRegion.Intersect(new Rectangle(0,0,this.baseImage.Width,this.baseImage.Height));
@@ -3073,64 +3073,64 @@ namespace TheCounter
 						{
 							System.Windows.Forms.Application.DoEvents();
 							tempCol=(this.baseImage as Bitmap).GetPixel(tempRect.X+x,tempRect.Y+y);
-							cols.Add(tempCol.R);
+							reds.Add(tempCol.R);
 							mR+=tempCol.R;
-							rows.Add(tempCol.G);
+							greens.Add(tempCol.G);
 							mG+=tempCol.G;
-							blus.Add(tempCol.B);
+							blues.Add(tempCol.B);
 							mB+=tempCol.B;
 						}
 					}
 				}
-				cols.Sort();
+				reds.Sort();
 				System.Windows.Forms.Application.DoEvents();
-				rows.Sort();
+				greens.Sort();
 				System.Windows.Forms.Application.DoEvents();
-				blus.Sort();
+				blues.Sort();
 				System.Windows.Forms.Application.DoEvents();
 				//probably not the fastest possible implementation!
-				if(cols.Count%2==1)
+				if(reds.Count%2==1)
 				{
-					byte R=(byte) cols[(cols.Count-1)/2];
-					byte G=(byte) rows[(rows.Count-1)/2];
-					byte B=(byte) blus[(blus.Count-1)/2];
+					byte R=(byte) reds[(reds.Count-1)/2];
+					byte G=(byte) greens[(greens.Count-1)/2];
+					byte B=(byte) blues[(blues.Count-1)/2];
 					item.medianCol=Color.FromArgb(R,G,B);
 				}
 				else
 				{
-					byte R=(byte)(((byte)cols[cols.Count/2]+((byte)cols[cols.Count/2-1]))/2);
-					byte G=(byte)(((byte)rows[rows.Count/2]+((byte)rows[rows.Count/2-1]))/2);
-					byte B=(byte)(((byte)blus[blus.Count/2]+((byte)blus[blus.Count/2-1]))/2);
+					byte R=(byte)(((byte)reds[reds.Count/2]+((byte)reds[reds.Count/2-1]))/2);
+					byte G=(byte)(((byte)greens[greens.Count/2]+((byte)greens[greens.Count/2-1]))/2);
+					byte B=(byte)(((byte)blues[blues.Count/2]+((byte)blues[blues.Count/2-1]))/2);
 					item.medianCol=Color.FromArgb(R,G,B);
 				}
 				
-				byte RR=(byte)(mR/cols.Count);
-				byte GG=(byte)(mG/rows.Count);
-				byte BB=(byte)(mB/blus.Count);
+				byte RR=(byte)(mR/reds.Count);
+				byte GG=(byte)(mG/greens.Count);
+				byte BB=(byte)(mB/blues.Count);
 				item.meanCol=Color.FromArgb(RR,GG,BB);
 				
 				mR=0;mG=0;mB=0;
 				decimal sR=0;
 				decimal sG=0;
 				decimal sB=0;
-				foreach(byte b in cols)
+				foreach(byte b in reds)
 				{
 					sR+=(decimal) Math.Pow(b-item.meanCol.R,2);
 					System.Windows.Forms.Application.DoEvents();
 				}
-				foreach(byte b in rows)
+				foreach(byte b in greens)
 				{
 					sG+=(decimal) Math.Pow(b-item.meanCol.G,2);
 					System.Windows.Forms.Application.DoEvents();
 				}
-				foreach(byte b in blus)
+				foreach(byte b in blues)
 				{
 					sB+=(decimal) Math.Pow(b-item.meanCol.B,2);
 					System.Windows.Forms.Application.DoEvents();
 				}
-				RR=(byte) Math.Sqrt((double) (sR/cols.Count));
-				GG=(byte) Math.Sqrt((double) (sG/rows.Count));
-				BB=(byte) Math.Sqrt((double) (sB/blus.Count));
+				RR=(byte) Math.Sqrt((double) (sR/reds.Count));
+				GG=(byte) Math.Sqrt((double) (sG/greens.Count));
+				BB=(byte) Math.Sqrt((double) (sB/blues.Count));
 				item.sdCol=Color.FromArgb(RR,GG,BB);
 
 			}
@@ -3151,9 +3151,9 @@ namespace TheCounter
 				this.gP.Reset();//clear old path
 				fw.Close();
 				lRegion.Dispose();
-				cols.Clear();
-				rows.Clear();
-				blus.Clear();
+				reds.Clear();
+				greens.Clear();
+				blues.Clear();
 			}
 		}
 
