@@ -2928,26 +2928,24 @@ namespace TheCounter
 			{//calculate total mean and standard deviation:
 				ArrayList lAreas= new ArrayList();
 				ArrayList lPeri= new ArrayList();
-				double m=0;//temp mean of means
-				double s=0;//temp s.d aboul m
-				double b=0;//temp median
-				decimal mAa=0;
-				decimal mPe=0;
-				mItem tempPath=new mItem();
-				//use tempPath as a collator location
+				double sumR=0;//sums of the items' mean colours
+				double sumG=0;
+				double sumB=0;
+				decimal sumArea=0;
+				decimal sumPeri=0;
 				foreach(mItem mI in this.mItems)
 				{
-					mAa+=(decimal) mI.area;
+					sumArea+=(decimal) mI.area;
 					lAreas.Add(mI.area);
-					mPe+=(decimal) mI.perimeter;
+					sumPeri+=(decimal) mI.perimeter;
 					lPeri.Add(mI.perimeter);
 					
-					m+=mI.meanCol.R;
-					s+=mI.meanCol.G;
-					b+=mI.meanCol.B;
+					sumR+=mI.meanCol.R;
+					sumG+=mI.meanCol.G;
+					sumB+=mI.meanCol.B;
 				}
-				double A=(double) (mAa/this.mItems.Count);	
-				double P=(double) (mPe/this.mItems.Count);
+				double A=(double) (sumArea/this.mItems.Count);	
+				double P=(double) (sumPeri/this.mItems.Count);
 				//calculate median values of the all values:
 				lAreas.Sort();System.Windows.Forms.Application.DoEvents();
 				double M_A=0;
@@ -2972,31 +2970,30 @@ namespace TheCounter
 					M_P=(((double) lPeri[lPeri.Count/2])+((double) lPeri[(lPeri.Count-1)/2]))/2;
 				}
 				//calculate standard deviation of all values:
-				mAa=0;
-				mPe=0;
-				mAa=0;
+				sumArea=0;
+				sumPeri=0;
 				foreach(double d in lAreas)
 				{
-					mAa+=(decimal) System.Math.Pow(d-A,2);
+					sumArea+=(decimal) System.Math.Pow(d-A,2);
 					System.Windows.Forms.Application.DoEvents();
 				}
-				double SdA=System.Math.Sqrt((double) (mAa/lAreas.Count));
+				double SdA=System.Math.Sqrt((double) (sumArea/lAreas.Count));
 				foreach(double d in lPeri)
 				{
-					mPe+=(decimal) System.Math.Pow(d-P,2);
+					sumPeri+=(decimal) System.Math.Pow(d-P,2);
 					System.Windows.Forms.Application.DoEvents();
 				}
-				double SdP=System.Math.Sqrt((double) (mPe/lPeri.Count));
+				double SdP=System.Math.Sqrt((double) (sumPeri/lPeri.Count));
 	
-				int R=(int) (m/this.mItems.Count);//calc mean of all mean values
-				int G=(int) (s/this.mItems.Count);
-				int Bl=(int) (b/this.mItems.Count);
+				int R=(int) (sumR/this.mItems.Count);//calc mean of all mean values
+				int G=(int) (sumG/this.mItems.Count);
+				int Bl=(int) (sumB/this.mItems.Count);
 
-				tempPath.meanCol=Color.FromArgb(R,G,Bl);
+				Color meanCol=Color.FromArgb(R,G,Bl);
 				results.Add("===================");
 				results.Add("TOTAL:");
 				results.Add("RGB-Color");
-				results.Add(" "+tempPath.meanCol.R.ToString("000")+"-"+tempPath.meanCol.G.ToString("000")+"-"+tempPath.meanCol.B.ToString("000"));
+				results.Add(" "+meanCol.R.ToString("000")+"-"+meanCol.G.ToString("000")+"-"+meanCol.B.ToString("000"));
 				results.Add("(mean of the mean)");
 				results.Add("");
 
@@ -3164,28 +3161,26 @@ namespace TheCounter
 			
 			if(this.shapes.Count>0)
 			{//calculate total mean and standard deviation:
-				double m=0;//temp mean of means
-				double s=0;//temp s.d abou m
-				double b=0;//temp median
-				sItem tempPath=new sItem();
-				//use tempPath as a collator location
+				double sumR=0;//sums of the items' mean colours
+				double sumG=0;
+				double sumB=0;
 				foreach(sItem mI in this.shapes)
 				{
 					
-					m+=mI.meanCol.R;
-					s+=mI.meanCol.G;
-					b+=mI.meanCol.B;
+					sumR+=mI.meanCol.R;
+					sumG+=mI.meanCol.G;
+					sumB+=mI.meanCol.B;
 				}
-				int R=(int) (m/this.shapes.Count);//calc mean of all values
-				int G=(int) (s/this.shapes.Count);
-				int Bl=(int) (b/this.shapes.Count);
+				int R=(int) (sumR/this.shapes.Count);//calc mean of all values
+				int G=(int) (sumG/this.shapes.Count);
+				int Bl=(int) (sumB/this.shapes.Count);
 
-				tempPath.meanCol=Color.FromArgb(R,G,Bl);
+				Color meanCol=Color.FromArgb(R,G,Bl);
 				
 				results.Add("===================");
 				results.Add("TOTAL:");
 				results.Add("RGB-Color");
-				results.Add(" "+tempPath.meanCol.R.ToString("000")+"-"+tempPath.meanCol.G.ToString("000")+"-"+tempPath.meanCol.B.ToString("000"));
+				results.Add(" "+meanCol.R.ToString("000")+"-"+meanCol.G.ToString("000")+"-"+meanCol.B.ToString("000"));
 				results.Add("(mean of the mean)");
 				results.Add("===================");
 				results.Add("");
