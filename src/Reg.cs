@@ -133,7 +133,7 @@ namespace TheCounter
             // With nothing stored the unit is pixels with factor 1, so measurements equal pixel
             // counts.
             ret.name=System.Convert.ToString(rkSoftware.GetValue("UnitName","Pixels"));
-            ret.factor=System.Convert.ToDouble(rkSoftware.GetValue("Factor",(float) 1.0));
+            ret.factor=System.Convert.ToDouble(rkSoftware.GetValue("Factor",1.0f));
             ret.ruler=System.Convert.ToInt32(rkSoftware.GetValue("Ruler",10));
             rkSoftware.Close();
             return ret;
@@ -171,7 +171,7 @@ namespace TheCounter
             rkSoftware=rkSoftware.OpenSubKey("TheCounter",true);
             for (int i=0;i<6; i++) {
                 ret[i].name=System.Convert.ToString(
-                    rkSoftware.GetValue("c"+i.ToString()+"Name","Class"+i.ToString()+""));
+                    rkSoftware.GetValue("c"+i.ToString()+"Name","Class"+i.ToString()));
                 byte R= System.Convert.ToByte(rkSoftware.GetValue("c"+i.ToString()+"r",255));
                 byte G= System.Convert.ToByte(rkSoftware.GetValue("c"+i.ToString()+"g",255));
                 byte B= System.Convert.ToByte(rkSoftware.GetValue("c"+i.ToString()+"b",255));

@@ -48,8 +48,8 @@ namespace TheCounter
             float clientWidth=clientSize.Width;
             float height=size.Height;
             float clientHeight=clientSize.Height;
-            float ratio1=System.Convert.ToSingle(clientWidth/width-0.002f);
-            float ratio2=System.Convert.ToSingle(clientHeight/height-0.002f);
+            float ratio1=clientWidth/width-0.002f;
+            float ratio2=clientHeight/height-0.002f;
             return System.Math.Min(ratio2,ratio1);            
 
         }
