@@ -1696,7 +1696,6 @@ namespace TheCounter
 				case 0://ROI management:
 					if(this.listBoxROIs.Items.Count>0)
 					{
-						int a=this.listBoxROIs.SelectedIndex;
 						//tab "ROI";process control sequence for the selected ROI:
 						switch(e.KeyChar)
 						{
@@ -1770,8 +1769,7 @@ namespace TheCounter
 			switch(e.Button)
 			{
 			case MouseButtons.Left:
-				int a=this.tabControl1.SelectedIndex;
-				switch(a)
+				switch(this.tabControl1.SelectedIndex)
 				{
 					case 0://ROI's
 						if(this.haveMouse)
@@ -1826,8 +1824,7 @@ namespace TheCounter
 				}
 				break;
 			case MouseButtons.Right:
-				int tabs=this.tabControl1.SelectedIndex;
-				switch(tabs)
+				switch(this.tabControl1.SelectedIndex)
 				{
 					case 0://ROI's
 						this.moveROI(e);	
@@ -2617,7 +2614,7 @@ namespace TheCounter
 			}
 			SolidBrush sB=new SolidBrush(p.Color);
 			e.Graphics.DrawString(((int) this.numericUpDownShpWidth.Value*u.factor).ToString("F1")+"X"+((int) this.numericUpDownShpHeight.Value*u.factor).ToString("F1")+u.name,new Font("Verdana",18f,GraphicsUnit.Pixel),sB,0,0);
-			sB.Color=Color.FromArgb(32,(int)p.Color.R,(int)p.Color.G,(int)p.Color.B);
+			sB.Color=Color.FromArgb(32,p.Color.R,p.Color.G,p.Color.B);
 			e.Graphics.DrawString("Preview",new Font("Verdana",23f,GraphicsUnit.Pixel),sB,0,28);
 			p.Dispose();
 			sB.Dispose();
@@ -2863,7 +2860,6 @@ namespace TheCounter
 				byte BB=(byte)(mB/blues.Count);
 				item.meanCol=Color.FromArgb(RR,GG,BB);
 				
-				mR=0;mG=0;mB=0;
 				decimal sR=0;
 				decimal sG=0;
 				decimal sB=0;
@@ -3043,7 +3039,6 @@ namespace TheCounter
 			fw.Refresh();
 			this.Activate();
 
-			Reg.unit u=Reg.loadUnit();
 			sItem item=new sItem();
 			item.gPath=(this.gP.Clone()) as System.Drawing.Drawing2D.GraphicsPath;
 			item.No=this.shapes.Count+1;
@@ -3106,7 +3101,6 @@ namespace TheCounter
 				byte BB=(byte)(mB/blues.Count);
 				item.meanCol=Color.FromArgb(RR,GG,BB);
 				
-				mR=0;mG=0;mB=0;
 				decimal sR=0;
 				decimal sG=0;
 				decimal sB=0;
@@ -3157,7 +3151,6 @@ namespace TheCounter
 		private ArrayList shapeResults()
 		{
 			ArrayList results=new ArrayList();
-			Reg.unit u=Reg.loadUnit();
 			
 			if(this.shapes.Count>0)
 			{//calculate total mean and standard deviation:
@@ -3372,8 +3365,7 @@ namespace TheCounter
 		/// </summary>
 		private MouseEventArgs rebuild(MouseEventArgs e)
 		{
-			MouseEventArgs newE=new MouseEventArgs(e.Button,e.Clicks,this.retrace(e).X,this.retrace(e).Y,e.Delta);
-			return newE;
+			return new MouseEventArgs(e.Button,e.Clicks,this.retrace(e).X,this.retrace(e).Y,e.Delta);
 		}
 
 //label generation management
