@@ -1700,40 +1700,40 @@ namespace TheCounter
 						switch(e.KeyChar)
 						{
 							case '*':
-								this.resizeROI(1,0);//grow width one pixel
+								this.resizeROI(step,0);//grow width one pixel
 								break;
 							case '/':
-								this.resizeROI(-1,0);//shrink width one pixel
+								this.resizeROI(-step,0);//shrink width one pixel
 								break;
 							case '+':
-								this.resizeROI(0,1);//grow height one pixel
+								this.resizeROI(0,step);//grow height one pixel
 								break;
 							case '-':
-								this.resizeROI(0,-1);//shrink height one pixel
+								this.resizeROI(0,-step);//shrink height one pixel
 								break;
 							case '7':
-								this.moveROI(-1,-1);
+								this.moveROI(-step,-step);
 								break;
 							case '8':
-								this.moveROI(0,-1);
+								this.moveROI(0,-step);
 								break;
 							case '9':
-								this.moveROI(1,-1);
+								this.moveROI(step,-step);
 								break;
 							case '6':
-								this.moveROI(1,0);
+								this.moveROI(step,0);
 								break;
 							case '3':
-								this.moveROI(1,1);
+								this.moveROI(step,step);
 								break;
 							case '2':
-								this.moveROI(0,1);
+								this.moveROI(0,step);
 								break;
 							case '1':
-								this.moveROI(-1,1);
+								this.moveROI(-step,step);
 								break;
 							case '4':
-								this.moveROI(-1,0);
+								this.moveROI(-step,0);
 								break;
 							default:
 								break;
